@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Both Unity callbacks are empty, so attaching this component changes nothing.
+/// </summary>
+public class SetAspectRatio : MonoBehaviour {
+	
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}
