@@ -37,6 +37,8 @@ public class CreateCar : MonoBehaviour
 			}
 			A.transform.position = transform.position;
 			A.transform.rotation = transform.rotation;
+			// Every car ranks against all cars made so far, including this one.
+			foreach (RollCagePhysics r in FindObjectsOfType<RollCagePhysics>()) r.GetAllRollcages();
 		}
 	}
 }

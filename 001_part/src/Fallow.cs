@@ -7,9 +7,7 @@ public class Fallow : MonoBehaviour {
 	}
 	
 	void Update () {
-		// The body only runs when the position already equals the target, so the assignment leaves
-		// it unchanged.
-		if(transform.localPosition==new Vector3(0,roll.turnFactor*2.5f,-3.2f)){
+		if(transform.localPosition!=new Vector3(0,roll.turnFactor*2.5f,-3.2f)){
 			transform.localPosition=new Vector3(0,roll.turnFactor*2.5f,-3.2f);
 			transform.localEulerAngles=new Vector3(roll.turnFactor*20.0f,0,0);
 		}

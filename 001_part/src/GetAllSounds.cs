@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty component with no behaviour.
+/// On the scene's music source: its own AudioSource follows the music switch, every other one the
+/// sound switch.
 /// </summary>
 public class GetAllSounds : MonoBehaviour {
 	
@@ -10,6 +11,8 @@ public class GetAllSounds : MonoBehaviour {
 	}
 	
 	void Update () {
-		
+		foreach(AudioSource a in FindObjectsOfType<AudioSource>()){
+			a.mute=a==audio ? !PlayerInfo.music : !PlayerInfo.sound;
+		}
 	}
 }

@@ -78,12 +78,9 @@ public class GetHosts : MonoBehaviour {
 					newButton.GetComponent<JoinGame>().laps=int.Parse(element.comment);
 					newButton.GetComponent<JoinGame>().scene=GetStripString(element.gameName);
 					cnt++;
-					
-					// Rows for full hosts are not added here, so the next refresh does not destroy
-					// them.
-					createdObjects.Add(text);
 					createdObjects.Add(newButton);
 				}	
+				createdObjects.Add(text);
 			}
 		}
 		

@@ -20,9 +20,8 @@ public class HideIfIpad : MonoBehaviour {
 		else
 		{
 			
-			// This condition is true for every generation, so on any non-iPad device the object is
-			// hidden.
-			if(iPhoneSettings.generation != iPhoneGeneration.iPhone6 || iPhoneSettings.generation != iPhoneGeneration.iPhone6Plus)
+			// Only the iPhone 6 and 6 Plus keep the object.
+			if(iPhoneSettings.generation != iPhoneGeneration.iPhone6 && iPhoneSettings.generation != iPhoneGeneration.iPhone6Plus)
 			{
 				gameObject.SetActive(false);
 			}

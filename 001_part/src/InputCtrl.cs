@@ -20,6 +20,14 @@ public class InputCtrl : MonoBehaviour {
 	private float hor;
 	private float ver;
 	
+	/// <summary>
+	/// Takes the scheme chosen in the menu.
+	/// </summary>
+	void Start(){
+		ctrl=PlayerInfo.control;
+		SetUp();
+	}
+	
 	public void SetUp(){
 		switch(ctrl){
 			case Controls.PCArrows:

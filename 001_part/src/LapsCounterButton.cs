@@ -5,8 +5,8 @@ public class LapsCounterButton : MonoBehaviour {
 	private int index;
 	
 	void OnEnable(){
-		// Every time the menu opens, the lap count goes back to 2 while index keeps its value.
-		PlayerInfo.lapCount=2;
+		// The lap count follows the entry the label shows.
+		PlayerInfo.lapCount=counters[index];
 	}
 	
 	void OnMouseDown(){

@@ -8,9 +8,8 @@ public class PlayersCounterButton : MonoBehaviour
 	// Use this for initialization
 	void OnEnable () 
 	{
-		// Each time the button appears, the player limit goes back to 2 while the label and index
-		// stay as they were.
-		PlayerInfo.maxPlayers = 2;
+		// The player limit follows the entry the label shows.
+		PlayerInfo.maxPlayers = counters[index];
 	}
 	
 	void OnMouseDown () 

@@ -446,6 +446,7 @@ public class RollCagePhysics : MonoBehaviour
 	
 	[RPC] void StartRace(bool tostart)
 	{
+		foreach (RollCagePhysics r in FindObjectsOfType<RollCagePhysics>()) r.GetAllRollcages();
 		FindObjectOfType<RollCamera>().GetComponent<CameraAnimation>().enabled = true;
 	}
 	
