@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static RaceScene;
 
 public class MenuTests : SceneTest
 {
