@@ -24,9 +24,9 @@ class Program
 		}
 		RaceScene.Track(loop);
 		UIInfo ui = RaceScene.RaceUI();
-		RaceScene.PowerUps(ui, Missle());
-		Pickup(1, loop[4]);
-		Pickup(2, new Vector3(-5, 0, 40));
+		RaceScene.PowerUps(ui, RaceScene.Missle());
+		RaceScene.Pickup(1, loop[4]);
+		RaceScene.Pickup(2, new Vector3(-5, 0, 40));
 		FinishScreen[] slots = { RaceScene.FinishSlot(ui, 1), RaceScene.FinishSlot(ui, 2) };
 		Spawn(ui, 1, false, new Vector3(-5, 0.5f, -20));
 		Spawn(ui, 2, true, new Vector3(5, 0.5f, -20));
@@ -65,29 +65,5 @@ class Program
 		spawner.rollCamera = ui.rollCamera;
 		spawner.transform.position = at;
 		spawner.gameObject.SetActive(true);
-	}
-
-	static GameObject Missle()
-	{
-		GameObject missle = RaceScene.Go("missle", null, false);
-		missle.AddComponent<BoxCollider>().isTrigger = true;
-		MissleEffect effect = missle.AddComponent<MissleEffect>();
-		effect.siren = missle.AddComponent<AudioSource>();
-		effect.explosion = RaceScene.Go("explosion", null, false);
-		return Resources.Register("missle", missle);
-	}
-
-	static void Pickup(int index, Vector3 at)
-	{
-		GameObject pickup = RaceScene.Go("powerup" + index, null, false);
-		pickup.transform.position = at;
-		BoxCollider trigger = pickup.AddComponent<BoxCollider>();
-		trigger.size = new Vector3(6, 4, 6);
-		trigger.isTrigger = true;
-		RaceScene.Go("model", pickup.transform);
-		CollectPowerUp collect = pickup.AddComponent<CollectPowerUp>();
-		collect.powerUpIndex = index;
-		collect.time = 1;
-		pickup.SetActive(true);
 	}
 }

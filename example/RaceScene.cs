@@ -115,6 +115,8 @@ public static class RaceScene
 		Caster caster = slot.AddComponent<Caster>();
 		caster.type = type;
 		caster.effect = effect;
+		slot.layer = 5;
+		slot.transform.localPosition = new Vector3(2 * (int)type, 2, 10);
 		slot.AddComponent<BoxCollider>();
 		return slot;
 	}
@@ -173,5 +175,33 @@ public static class RaceScene
 		button.transform.localPosition = at;
 		button.AddComponent<BoxCollider>();
 		return button.transform;
+	}
+
+	/// <summary>The missile prefab; its kinematic body lets the physics send it the triggers it meets.</summary>
+	public static GameObject Missle()
+	{
+		GameObject missle = Go("missle", null, false);
+		missle.AddComponent<BoxCollider>().isTrigger = true;
+		missle.AddComponent<Rigidbody>().isKinematic = true;
+		MissleEffect effect = missle.AddComponent<MissleEffect>();
+		effect.siren = missle.AddComponent<AudioSource>();
+		effect.explosion = Go("explosion", null, false);
+		return Resources.Register("missle", missle);
+	}
+
+	/// <summary>A power-up pickup that comes back after a second.</summary>
+	public static CollectPowerUp Pickup(int index, Vector3 at)
+	{
+		GameObject pickup = Go("powerup" + index, null, false);
+		pickup.transform.position = at;
+		BoxCollider trigger = pickup.AddComponent<BoxCollider>();
+		trigger.size = new Vector3(6, 4, 6);
+		trigger.isTrigger = true;
+		Go("model", pickup.transform);
+		CollectPowerUp collect = pickup.AddComponent<CollectPowerUp>();
+		collect.powerUpIndex = index;
+		collect.time = 1;
+		pickup.SetActive(true);
+		return collect;
 	}
 }

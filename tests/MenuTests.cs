@@ -60,5 +60,126 @@ public class MenuTests : SceneTest
 		Assert.True(loading.overlay.activeSelf);
 		Assert.Equal("Track1", Application.loadedLevelName);
 		Assert.False(open);
+		Network.Connect(new HostData { connectedPlayers = 1, playerLimit = 3 });
+		open = Button<OpenSceneButton>("menu");
+		open.scene = "Menu";
+		Click(open);
+		Assert.Empty(Network.connections);
+		Assert.Equal("Track1", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ChoosingACarShowsItsStatsSetsTheSkinAndEnablesStart()
+	{
+		PlayerPrefs.SetInt("UnlockCar2", 1);
+		SelectCarButton car = Button<SelectCarButton>("car");
+		car.value = 2;
+		car.isFirstPlayer = false;
+		car.rollcage = CarPrefab(1);
+		car.marker = Go("marker").transform;
+		car.offset = new Vector3(0, 2, 0);
+		Text("stats", Go("hand", car.transform).transform);
+		Text("Unlock", car.transform);
+		CheckIfChoosenCar start = Button<CheckIfChoosenCar>("start");
+		start.check = car.marker;
+		car.gameObject.SetActive(true);
+		start.gameObject.SetActive(true);
+		Scene.Frame();
+		Assert.False(start.collider.enabled);
+		Assert.Equal("220", GameObject.Find("stats").GetComponent<TextMesh>().text);
+		Assert.Null(GameObject.Find("Unlock"));
+		Click(car);
+		Scene.Frame();
+		Assert.Equal(2, PlayerInfo.player2skin);
+		Assert.Equal(new Vector3(0, 2, 0), car.marker.localPosition);
+		Assert.True(start.collider.enabled);
+	}
+
+	[Fact]
+	public void OnlyUnlockedTracksCanBeChosenForTheStartButton()
+	{
+		OpenSceneButton start = Button<OpenSceneButton>("start");
+		SelectTrackButton[] tracks = new SelectTrackButton[2];
+		for (int i = 0; i < 2; i++) {
+			tracks[i] = Button<SelectTrackButton>("track" + i);
+			tracks[i].valueTrack = i;
+			tracks[i].value = "Track" + i;
+			tracks[i].marker = Go("marker").transform;
+			tracks[i].startbutton = start;
+			tracks[i].gameObject.SetActive(true);
+		}
+		Assert.True(tracks[0].collider.enabled);
+		Assert.False(tracks[1].collider.enabled);
+		Click(tracks[0]);
+		Assert.Equal("Track0", start.scene);
+	}
+
+	[Fact]
+	public void PlayersCounterCyclesAndGameModeButtonsSetTheFlags()
+	{
+		PlayersCounterButton players = Button<PlayersCounterButton>("players");
+		players.counters = new[] { 2, 3 };
+		players.gameObject.SetActive(true);
+		Click(players);
+		Assert.Equal(3, PlayerInfo.maxPlayers);
+		Click(players);
+		Assert.Equal("Players: 2", players.GetComponent<TextMesh>().text);
+		Assert.Equal(2, PlayerInfo.maxPlayers);
+		Click(Go("create").AddComponent<CreateGame>());
+		Assert.True(PlayerInfo.createGame);
+		Assert.False(PlayerInfo.isSinglePlayer);
+		Click(Go("single").AddComponent<SinglePlayer>());
+		Assert.False(PlayerInfo.createGame);
+		Assert.True(PlayerInfo.isSinglePlayer);
+	}
+
+	[Fact]
+	public void ShowHideButtonSwapsPanelsAfterItsSoundAndBackUndoesIt()
+	{
+		GameObject menu = Go("menu"), panel = Go("panel", null, false);
+		ShowHideButton open = Button<ShowHideButton>("open", menu.transform);
+		open.show = new[] { panel };
+		open.hide = new[] { menu };
+		open.createBackButton = true;
+		open.gameObject.SetActive(true);
+		Click(open);
+		Scene.Run(0.2f);
+		Assert.False(panel.activeSelf);
+		Scene.Run(0.2f);
+		Assert.True(panel.activeSelf);
+		Assert.False(menu.activeSelf);
+		Click(panel.transform.FindChild("Back"));
+		Scene.Run(0.4f);
+		Assert.True(menu.activeSelf);
+		Assert.False(panel.activeSelf);
+	}
+
+	[Fact]
+	public void FeedbackOpensAMailtoLinkWithTheDevice()
+	{
+		iPhoneSettings.generation = iPhoneGeneration.iPhone6;
+		Click(Go("feedback").AddComponent<SendFeed>());
+		Assert.StartsWith("mailto:", Application.openedURL);
+		Assert.Contains("Device: iPhone6\niOS Version: iPhone OS 8.1", Application.openedURL);
+	}
+
+	[Fact]
+	public void ShareButtonsPostTheStoredScoreAndHideOnAndroid()
+	{
+		PlayerPrefs.SetInt("score", 1234);
+		FacebookButton share = Go("share").AddComponent<FacebookButton>();
+		UIOver over = Go("UIOver").AddComponent<UIOver>();
+		Scene.Frame();
+		Click(share);
+		Assert.StartsWith("Just scored 1234 ", (string)FacebookCombo.lastShared["name"]);
+		FacebookCombo.lastShared = null;
+		over.ButtonBrag();
+		Assert.StartsWith("Just scored 1234 ", (string)FacebookCombo.lastShared["description"]);
+		Application.platform = RuntimePlatform.Android;
+		GameObject brag = Go("button_brag");
+		Assert.False(Go("share2").AddComponent<FacebookButton>().gameObject.activeSelf);
+		over.gameObject.SetActive(false);
+		over.gameObject.SetActive(true);
+		Assert.False(brag.activeSelf);
 	}
 }
