@@ -6,12 +6,13 @@ public class JoinTests : SceneTest
 {
 	static RollCagePhysics[] SpawnTwo(UIInfo ui)
 	{
-		CarPrefab(1);
+		for (int n = 1; n <= 3; n++) CarPrefab(n);
+		PlayerInfo.player1skin = 2;
 		Ground();
-		for (int i = 1; i <= 2; i++) {
+		for (int i = 1; i <= 3; i++) {
 			CreateCar spawner = Go("spawn" + i, null, false).AddComponent<CreateCar>();
 			spawner.index = i;
-			spawner.isAI = i == 2;
+			spawner.isAI = i > 1;
 			spawner.rollCamera = ui.rollCamera;
 			spawner.transform.position = new Vector3(i * 10, 0.5f, 0);
 			spawner.gameObject.SetActive(true);
@@ -21,13 +22,16 @@ public class JoinTests : SceneTest
 	}
 
 	[Fact]
-	public void TwoSpawnedCarsRankAgainstEachOtherAndUIInfoShowsThePlayersRank()
+	public void SpawnedCarsRankAgainstEachOtherAndUIInfoShowsThePlayersRank()
 	{
 		UIInfo ui = RaceUI();
 		RollCagePhysics[] cars = SpawnTwo(ui);
 		Assert.All(cars, c => Assert.Equal(2, c.rollcages.Count));
 		RollCagePhysics player = ui.rollcage;
 		Assert.Same(ui.rollCamera.rollcage, player);
+		Assert.Same(player, ui.rollCamera.GetComponentInChildren<CameraSwap>().rollphysics);
+		Assert.Equal("CAR_3(Clone)", player.transform.root.name);
+		Assert.NotNull(System.Array.Find(cars, c => c != player).GetComponent<AIcontrol>());
 		player.lastWaypoint = player.waypointHolder = Track(new Vector3(0, 0, 50)).GetChild(0);
 		Scene.Run(0.1f);
 		Assert.Equal(1, player.rank);

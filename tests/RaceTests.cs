@@ -26,6 +26,174 @@ public class RaceTests : SceneTest
 		Assert.Equal(200, car.maxSpeed);
 		Assert.Null(car.GetComponent<SpeedEffect>());
 	}
+
+	[Fact]
+	public void InputCtrlRampsKeysAndReadsTouchButtonsAndSlots()
+	{
+		UIInfo ui = RaceUI();
+		PowerUps(ui, Go("missle", null, false));
+		RollCagePhysics car = ui.rollCamera.rollcage = Car(new Vector3(0, 0.5f, -50));
+		Scene.Frame();
+		InputCtrl input = Controls(ui);
+		Input.Hold(KeyCode.UpArrow);
+		Input.Hold(KeyCode.LeftArrow);
+		Scene.Run(0.1f);
+		Assert.Equal(0.3f, car.ver, 3);
+		Assert.Equal(-0.3f, car.hor, 3);
+		input.ctrl = InputCtrl.Controls.PCOther;
+		Input.Hold(KeyCode.D);
+		Scene.Frame();
+		Assert.Equal(0, car.ver);
+		Assert.Equal(-0.25f, car.hor, 3);
+		input.ctrl = InputCtrl.Controls.MobileButtons;
+		car.powerUp = 2;
+		Scene.Frame();
+		Camera eye = input.GetComponent<Camera>();
+		Transform slot = ui.GetComponentInChildren<Caster>().transform;
+		Input.SetTouches(eye.WorldToScreenPoint(input.gas.position), eye.WorldToScreenPoint(input.right.position), eye.WorldToScreenPoint(slot.position));
+		Scene.Frame();
+		Assert.Equal(0.05f, car.ver, 3);
+		Assert.Equal(-0.15f, car.hor, 3);
+		Assert.NotNull(car.GetComponent<SpeedEffect>());
+		Assert.Equal(0, car.powerUp);
+	}
+
+	[Fact]
+	public void PickupGivesItsPowerUpWhichTheDigitKeyCasts()
+	{
+		UIInfo ui = RaceUI();
+		PowerUps(ui, Go("missle", null, false));
+		RollCagePhysics car = ui.rollCamera.rollcage = Car(new Vector3(0, 0.5f, -50));
+		CollectPowerUp pickup = Pickup(2, new Vector3(0, 0, 20));
+		Scene.Run(1.1f);
+		car.transform.position = new Vector3(0, 0.5f, 20);
+		Scene.Run(0.05f);
+		Assert.Equal(2, car.powerUp);
+		Assert.False(pickup.collider.enabled);
+		Assert.False(pickup.transform.GetChild(0).gameObject.activeSelf);
+		Input.Hold(KeyCode.Alpha2);
+		Scene.Run(0.05f);
+		Assert.Equal(500, car.acc);
+		Assert.Equal(0, car.powerUp);
+		car.transform.position = new Vector3(0, 0.5f, -50);
+		Scene.Run(1);
+		Assert.True(pickup.collider.enabled);
+	}
+
+	[Fact]
+	public void EnemiesAreSlowedAShieldUndoesItAndStopsAMissileThatHomesOnTheLeader()
+	{
+		UIInfo ui = RaceUI();
+		Resources.Register("Shield", Go("Shield"));
+		Transform track = Track(new Vector3(0, 0, 10), new Vector3(0, 0, 40));
+		RollCagePhysics a = ui.rollCamera.rollcage = Car(new Vector3(-20, 0.5f, -20)), leader = Car(new Vector3(20, 0.5f, 40));
+		a.lastWaypoint = track.GetChild(0);
+		leader.lastWaypoint = track.GetChild(1);
+		a.GetAllRollcages();
+		PowerUps powerUps = PowerUps(ui, Missle());
+		Scene.Frame();
+		powerUps.powerups[2].GetComponent<Caster>().CastEffect(a);
+		Assert.Equal(150, leader.acc);
+		Assert.Equal(300, a.acc);
+		leader.gameObject.AddComponent<ShieldEffect>();
+		Scene.Frame();
+		Assert.Equal(300, leader.acc);
+		powerUps.powerups[0].GetComponent<Caster>().CastEffect(a);
+		Scene.Run(2);
+		Assert.Null(leader.GetComponent<ShieldEffect>());
+		Assert.False(leader.impact);
+		powerUps.powerups[0].GetComponent<Caster>().CastEffect(a);
+		Scene.Run(2);
+		Assert.True(leader.transform.position.y > 3);
+		Assert.Equal(2, System.Array.FindAll(leader.transform.parent.GetComponentsInChildren<Transform>(), t => t.name == "explosion(Clone)").Length);
+	}
+
+	[Fact]
+	public void CamerasFollowTheCarWithSpeedBlurAndSwapUpsideDown()
+	{
+		UIInfo ui = RaceUI();
+		RollCagePhysics car = ui.rollCamera.rollcage = Car(new Vector3(0, 0.5f, 0));
+		CameraSwap swap = ui.rollCamera.GetComponentInChildren<CameraSwap>();
+		swap.rollphysics = car;
+		swap.swaptPos = new Vector3(0, -3, -6);
+		car.gameObject.AddComponent<SpeedEffect>().accEffect = 100;
+		car.GetComponent<SpeedEffect>().Activate();
+		car.rigidbody.velocity = new Vector3(0, 0, 150);
+		Scene.Run(0.05f);
+		Camera eye = swap.GetComponent<Camera>();
+		Assert.InRange(eye.fieldOfView, 73, 75);
+		Assert.True(eye.GetComponent<MotionBlur>().enabled);
+		Assert.Equal(0.5f, eye.GetComponent<MotionBlur>().blurAmount);
+		Scene.Run(1);
+		Assert.True(Vector3.Distance(ui.rollCamera.transform.position, car.transform.position) < 5);
+		Assert.True(Vector3.Distance(car.transform.parent.GetComponentInChildren<RollCageImage>().transform.position, car.transform.position) < 5);
+		car.transform.rotation = Quaternion.Euler(0, 0, 180);
+		Scene.Run(1);
+		Assert.Equal(swap.swaptPos, swap.transform.localPosition);
+		Assert.Equal(180, swap.transform.localEulerAngles.z, 3);
+	}
+
+	[Fact]
+	public void IntroShotHandsBackControlAndTheMenuCameraWalksTheWaypoints()
+	{
+		UIInfo ui = RaceUI();
+		ui.rollCamera.rollcage = Car(new Vector3(0, 0.5f, 0));
+		CameraAnimation intro = ui.rollCamera.gameObject.AddComponent<CameraAnimation>();
+		intro.enabled = false;
+		intro.fadeScreen = Text("fade", ui.rollCamera.transform).gameObject;
+		intro.UI = Go("hud", null, false);
+		ui.rollCamera.GetComponentInChildren<Camera>().gameObject.AddComponent<Animation>();
+		intro.enabled = true;
+		Assert.False(ui.rollCamera.enabled);
+		Scene.Run(1);
+		Assert.Equal(0, intro.fadeScreen.GetComponent<TextMesh>().color.a);
+		Scene.Run(1);
+		Assert.True(ui.rollCamera.enabled);
+		Assert.True(intro.UI.activeSelf);
+		Transform track = Track(new Vector3(0, 0, 10), new Vector3(10, 0, 20), new Vector3(0, 0, 30));
+		MoveCameraWaypoints fly = Go("menuCamera").AddComponent<MoveCameraWaypoints>();
+		fly.waypointHolder = track;
+		fly.nextW = track.GetChild(0);
+		fly.curWaypoint = 1;
+		Scene.Run(1.5f);
+		Assert.Equal(3, fly.curWaypoint);
+	}
+
+	[Fact]
+	public void EnginePitchFollowsSpeedAndStopsAtTheFinish()
+	{
+		RollCagePhysics car = Car(new Vector3(0, 0.5f, 0));
+		AudioSource engine = car.transform.parent.GetComponentInChildren<EngineSound>().audio;
+		engine.Play();
+		car.rigidbody.velocity = new Vector3(0, 0, 100);
+		Scene.Run(0.05f);
+		Assert.InRange(engine.pitch, 1.45f, 1.5f);
+		car.isFinished = true;
+		Scene.Frame();
+		Assert.False(engine.isPlaying);
+	}
+
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void FinishScreenShowsTimeAndScoresAWin(int rank)
+	{
+		UIInfo ui = RaceUI();
+		Resources.Register("winsound", Go("winsound"));
+		Resources.Register("losesound", Go("losesound"));
+		FinishScreen slot = FinishSlot(ui, rank);
+		RollCagePhysics player = ui.rollCamera.rollcage = Car(new Vector3(0, 0.5f, 0));
+		player.totalTime = 65.4f;
+		player.isFinished = true;
+		player.enabled = false;
+		player.rank = rank;
+		Scene.Run(0.05f);
+		Assert.Equal("1:05", slot.time.text);
+		Assert.True(slot.isPlayer.activeSelf);
+		Assert.Equal(rank == 1 ? 5000 : 0, PlayerPrefs.GetInt("score_highest"));
+		Assert.Equal(rank == 1 ? new long[] { 5000 } : new long[0], Social.reported);
+		Assert.Equal(rank == 1 ? "" : "2 nd", GameObject.Find("text_position").GetComponent<UnityEngine.UI.Text>().text);
+	}
 }
 
 public class PhysicsTests : SceneTest
