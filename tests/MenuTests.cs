@@ -121,6 +121,8 @@ public class MenuTests : SceneTest
 		players.counters = new[] { 2, 3 };
 		players.gameObject.SetActive(true);
 		Click(players);
+		players.gameObject.SetActive(false);
+		players.gameObject.SetActive(true);
 		Assert.Equal(3, PlayerInfo.maxPlayers);
 		Click(players);
 		Assert.Equal("Players: 2", players.GetComponent<TextMesh>().text);

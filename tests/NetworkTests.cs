@@ -57,7 +57,9 @@ public class NetworkTests : SceneTest
 		Assert.True(Network.isServer);
 		Assert.True(car.networkView.isMine);
 		Assert.Equal(new[] { "Track1 | 1 / 2 | 3", "" }, Rows(HostList()));
+		Object.Instantiate(Resources.Load("CAR_1", typeof(GameObject)));
 		Network.AddPeer();
+		Assert.Equal(2, car.rollcages.Count);
 		Assert.True(ui.rollCamera.GetComponent<CameraAnimation>().enabled);
 		Assert.Contains("StartRace", Network.sent);
 		Assert.Equal(new[] { "No games to connect !" }, Rows(HostList()));
