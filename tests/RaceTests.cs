@@ -138,12 +138,12 @@ public class RaceTests : SceneTest
 	{
 		UIInfo ui = RaceUI();
 		ui.rollCamera.rollcage = Car(new Vector3(0, 0.5f, 0));
+		ui.rollCamera.gameObject.SetActive(false);
 		CameraAnimation intro = ui.rollCamera.gameObject.AddComponent<CameraAnimation>();
-		intro.enabled = false;
 		intro.fadeScreen = Text("fade", ui.rollCamera.transform).gameObject;
 		intro.UI = Go("hud", null, false);
-		ui.rollCamera.GetComponentInChildren<Camera>().gameObject.AddComponent<Animation>();
-		intro.enabled = true;
+		ui.rollCamera.transform.GetChild(0).gameObject.AddComponent<Animation>();
+		ui.rollCamera.gameObject.SetActive(true);
 		Assert.False(ui.rollCamera.enabled);
 		Scene.Run(1);
 		Assert.Equal(0, intro.fadeScreen.GetComponent<TextMesh>().color.a);
@@ -284,5 +284,49 @@ public class PhysicsTests : SceneTest
 		Scene.Run(0.05f);
 		Assert.Equal(1, a.rank);
 		Assert.Equal(2, b.rank);
+		b.curLapRank = 2;
+		Scene.Run(0.05f);
+		Assert.Equal(2, a.rank);
+		b.curLapRank = 0;
+		b.isFinished = true;
+		b.enabled = false;
+		Scene.Run(0.05f);
+		Assert.Equal(2, a.rank);
+	}
+
+	[Fact]
+	public void EndlessRaceNeverFinishesAndCrossingTheLineBackwardDropsTheRankingLap()
+	{
+		PlayerInfo.lapCount = 0;
+		Transform track = Track(new Vector3(0, 0, 10), new Vector3(0, 0, 30), new Vector3(0, 0, 50));
+		RollCagePhysics car = Car(new Vector3(0, 0.5f, -20));
+		foreach (int w in new[] { 1, 2, 3, 1, 3 }) {
+			car.transform.position = track.GetChild(w - 1).position;
+			Scene.Run(0.05f);
+		}
+		Assert.Equal(2, car.curLap);
+		Assert.Equal(1, car.curLapRank);
+		Assert.False(car.isFinished);
+	}
+
+	[Fact]
+	public void AIOnTheWrongWayIsResetAndCastsPowerUps()
+	{
+		UIInfo ui = RaceUI();
+		PowerUps powerUps = PowerUps(ui, Go("missle", null, false));
+		powerUps.powerups = new[] { powerUps.powerups[1] };
+		Object.Destroy(powerUps.transform.GetChild(0).gameObject);
+		Object.Destroy(powerUps.transform.GetChild(2).gameObject);
+		Transform track = Track(new Vector3(0, 0, 10), new Vector3(0, 0, 60));
+		RollCagePhysics car = Car(new Vector3(0, 0.5f, 0));
+		car.gameObject.AddComponent<AIcontrol>().castTime = new Vector2(0.5f, 0.6f);
+		car.lastWaypoint = car.waypointHolder = track;
+		car.lastWaypoint = track.GetChild(0);
+		car.transform.rotation = Quaternion.Euler(0, 180, 0);
+		Scene.Run(1.5f);
+		Assert.Equal(10, car.transform.position.z, 3);
+		Assert.Equal(0, car.transform.eulerAngles.y, 3);
+		Scene.Run(4.5f);
+		Assert.NotNull(car.GetComponent<SpeedEffect>());
 	}
 }
