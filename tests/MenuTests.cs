@@ -49,6 +49,23 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
+	public void UnlockingATrackSpendsTheTrackPrice()
+	{
+		PlayerPrefs.SetInt("score", 60000);
+		SelectTrackButton track = Button<SelectTrackButton>("track");
+		track.valueTrack = 1;
+		SetUnlock set = Go("unlock", track.transform).AddComponent<SetUnlock>();
+		set.unlockScreen = Go("unlockScreen", null, false);
+		set.unlockT = Go("unlockTrack", set.unlockScreen.transform).AddComponent<UnlockTrack>();
+		track.gameObject.SetActive(true);
+		Click(set);
+		Click(set.unlockT);
+		Scene.Frame();
+		Assert.Equal(10000, PlayerPrefs.GetInt("score"));
+		Assert.True(track.collider.enabled);
+	}
+
+	[Fact]
 	public void OpenSceneButtonShowsLoadingAndLoadsItsScene()
 	{
 		LoadingScreen loading = Go("loading").AddComponent<LoadingScreen>();
