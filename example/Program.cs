@@ -28,8 +28,8 @@ class Program
 		RaceScene.Pickup(1, loop[4]);
 		RaceScene.Pickup(2, new Vector3(-5, 0, 40));
 		FinishScreen[] slots = { RaceScene.FinishSlot(ui, 1), RaceScene.FinishSlot(ui, 2) };
-		Spawn(ui, 1, false, new Vector3(-5, 0.5f, -20));
-		Spawn(ui, 2, true, new Vector3(5, 0.5f, -20));
+		RaceScene.Spawn(ui, 1, false, new Vector3(-5, 0.5f, -20));
+		RaceScene.Spawn(ui, 2, true, new Vector3(5, 0.5f, -20));
 		// The controls come once the cars are made and the single-player cars have lost their network views.
 		Scene.Frame();
 		RaceScene.Controls(ui);
@@ -55,15 +55,5 @@ class Program
 			if (ai != null && ai.isFinished) break;
 		}
 		Scene.Run(0.1f);
-	}
-
-	static void Spawn(UIInfo ui, int index, bool isAI, Vector3 at)
-	{
-		CreateCar spawner = RaceScene.Go("spawn" + index, null, false).AddComponent<CreateCar>();
-		spawner.index = index;
-		spawner.isAI = isAI;
-		spawner.rollCamera = ui.rollCamera;
-		spawner.transform.position = at;
-		spawner.gameObject.SetActive(true);
 	}
 }

@@ -54,6 +54,17 @@ public static class RaceScene
 		return w;
 	}
 
+	/// <summary>A CreateCar spawner at the point, with the race camera wired.</summary>
+	public static void Spawn(UIInfo ui, int index, bool isAI, Vector3 at)
+	{
+		CreateCar spawner = Go("spawn" + index, null, false).AddComponent<CreateCar>();
+		spawner.index = index;
+		spawner.isAI = isAI;
+		spawner.rollCamera = ui.rollCamera;
+		spawner.transform.position = at;
+		spawner.gameObject.SetActive(true);
+	}
+
 	public static void Ground()
 	{
 		if (GameObject.Find("ground")) return;

@@ -288,7 +288,7 @@ namespace UnityEngine
 			if (b.destroyed || b.go.destroyed) return;
 			bool active = !b.go.asset && b.go.activeInHierarchy;
 			if (active && !b.awoken) { b.awoken = true; Invoke(b, "Awake", new object[0]); }
-			bool run = active && b.enabledField && !b.destroyed && b.go.activeInHierarchy;
+			bool run = active && b.enabledField;
 			if (run && !b.running) { b.running = true; Invoke(b, "OnEnable", new object[0]); }
 			else if (!run && b.running) { b.running = false; Invoke(b, "OnDisable", new object[0]); }
 		}

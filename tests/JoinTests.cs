@@ -9,14 +9,7 @@ public class JoinTests : SceneTest
 		for (int n = 1; n <= 3; n++) CarPrefab(n);
 		PlayerInfo.player1skin = 2;
 		Ground();
-		for (int i = 1; i <= 3; i++) {
-			CreateCar spawner = Go("spawn" + i, null, false).AddComponent<CreateCar>();
-			spawner.index = i;
-			spawner.isAI = i > 1;
-			spawner.rollCamera = ui.rollCamera;
-			spawner.transform.position = new Vector3(i * 10, 0.5f, 0);
-			spawner.gameObject.SetActive(true);
-		}
+		for (int i = 1; i <= 3; i++) Spawn(ui, i, i > 1, new Vector3(i * 10, 0.5f, 0));
 		Scene.Run(0.1f);
 		return Object.FindObjectsOfType<RollCagePhysics>();
 	}

@@ -14,14 +14,7 @@ public class NetworkTests : SceneTest
 		CarPrefab(1);
 		Ground();
 		UIInfo ui = RaceUI();
-		GameObject cam = ui.rollCamera.gameObject;
-		cam.SetActive(false);
-		CameraAnimation intro = cam.AddComponent<CameraAnimation>();
-		intro.enabled = false;
-		intro.fadeScreen = Go("fade", cam.transform);
-		intro.UI = Go("hud", null, false);
-		cam.transform.GetChild(0).gameObject.AddComponent<Animation>();
-		cam.SetActive(true);
+		Intro(ui, false);
 		NetworkGame game = Go("network", null, false).AddComponent<NetworkGame>();
 		game.spawnPoints = new[] { Go("slot0").transform, Go("slot1").transform };
 		game.spawnPoints[1].position = new Vector3(10, 0.5f, 0);

@@ -138,12 +138,7 @@ public class RaceTests : SceneTest
 	{
 		UIInfo ui = RaceUI();
 		ui.rollCamera.rollcage = Car(new Vector3(0, 0.5f, 0));
-		ui.rollCamera.gameObject.SetActive(false);
-		CameraAnimation intro = ui.rollCamera.gameObject.AddComponent<CameraAnimation>();
-		intro.fadeScreen = Text("fade", ui.rollCamera.transform).gameObject;
-		intro.UI = Go("hud", null, false);
-		ui.rollCamera.transform.GetChild(0).gameObject.AddComponent<Animation>();
-		ui.rollCamera.gameObject.SetActive(true);
+		CameraAnimation intro = Intro(ui, true);
 		Assert.False(ui.rollCamera.enabled);
 		Scene.Run(1);
 		Assert.Equal(0, intro.fadeScreen.GetComponent<TextMesh>().color.a);

@@ -31,6 +31,20 @@ public class SceneTest
 		return g.AddComponent<T>();
 	}
 
+	/// <summary>The intro shot on the race camera, wired while the camera is off.</summary>
+	public static CameraAnimation Intro(UIInfo ui, bool enabled)
+	{
+		GameObject cam = ui.rollCamera.gameObject;
+		cam.SetActive(false);
+		CameraAnimation intro = cam.AddComponent<CameraAnimation>();
+		intro.enabled = enabled;
+		intro.fadeScreen = Text("fade", cam.transform).gameObject;
+		intro.UI = Go("hud", null, false);
+		cam.transform.GetChild(0).gameObject.AddComponent<Animation>();
+		cam.SetActive(true);
+		return intro;
+	}
+
 	/// <summary>A car made from CAR_1 with its physics child at the point, and the ground under it.</summary>
 	public static RollCagePhysics Car(Vector3 at)
 	{
