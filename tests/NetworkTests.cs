@@ -50,11 +50,30 @@ public class NetworkTests : SceneTest
 		Assert.True(Network.isServer);
 		Assert.True(car.networkView.isMine);
 		Assert.Equal(new[] { "Track1 | 1 / 2 | 3", "" }, Rows(HostList()));
-		Object.Instantiate(Resources.Load("CAR_1", typeof(GameObject)));
 		Network.AddPeer();
-		Assert.Equal(2, car.rollcages.Count);
-		Assert.True(ui.rollCamera.GetComponent<CameraAnimation>().enabled);
+		Scene.Frame();
+		Assert.Equal(new[] { "No games to connect !" }, Rows(HostList()));
+		Assert.DoesNotContain("StartRace", Network.sent);
+		RollCagePhysics other = ((GameObject)Object.Instantiate(Resources.Load("CAR_1", typeof(GameObject)))).GetComponentInChildren<RollCagePhysics>();
+		Scene.Frame();
 		Assert.Contains("StartRace", Network.sent);
+		Assert.True(ui.rollCamera.GetComponent<CameraAnimation>().enabled);
+		Assert.Equal(2, car.rollcages.Count);
+		Assert.Equal(2, other.rollcages.Count);
+	}
+
+	[Fact]
+	public void HostLeavingByTheMenuButtonIsUnlisted()
+	{
+		PlayerInfo.createGame = true;
+		PlayerInfo.maxPlayers = 3;
+		NetworkRace("Track1");
+		Network.AddPeer();
+		Go("loading").AddComponent<LoadingScreen>().overlay = Go("overlay", null, false);
+		OpenSceneButton menu = Button<OpenSceneButton>("menu");
+		menu.scene = "Menu";
+		Click(menu);
+		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.Equal(new[] { "No games to connect !" }, Rows(HostList()));
 	}
 

@@ -3,12 +3,13 @@ using UnityEngine;
 /// <summary>
 /// Starts the network game of a race scene: the host opens a server and registers it with the
 /// master server, a client connects to the host chosen in the menu. Each peer makes its own car
-/// at its own spawn slot, and the host starts the race once the last seat is taken.
+/// at its own spawn slot, and the host starts the race once the cars of all the players are in.
 /// </summary>
 public class NetworkGame : MonoBehaviour {
 	public string gameName="game";
 	public Transform[] spawnPoints;
 	private RollCagePhysics car;
+	private bool full;
 	
 	void Start(){
 		if(PlayerInfo.isSinglePlayer) return;
@@ -33,11 +34,20 @@ public class NetworkGame : MonoBehaviour {
 		// The host counts as one of the players.
 		if(Network.connections.Length+1>=PlayerInfo.maxPlayers){
 			Register("closed");
+			full=true;
+		}
+	}
+	
+	// A peer's car reaches the host after that peer's OnPlayerConnected.
+	void Update(){
+		if(full && FindObjectsOfType<RollCagePhysics>().Length>=PlayerInfo.maxPlayers){
+			full=false;
 			car.networkView.RPC("StartRace",RPCMode.All,true);
 		}
 	}
 	
 	void OnDisconnectedFromServer(NetworkDisconnection info){
+		if(PlayerInfo.createGame) MasterServer.UnregisterHost();
 		Application.LoadLevel("Menu");
 	}
 	
