@@ -27,6 +27,7 @@ public static class RaceScene
 		p.AddComponent<NetworkView>();
 		RollCagePhysics r = p.AddComponent<RollCagePhysics>();
 		r.curWaypoint = 1;
+		r.bodySkin = n - 1;
 		r.steeringFactor = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0.2f));
 		r.frontWheels = Wheels(p.transform, 1.5f);
 		r.backWheels = Wheels(p.transform, -1.5f);
@@ -83,7 +84,7 @@ public static class RaceScene
 			w.transform.position = points[i];
 			w.transform.rotation = Quaternion.LookRotation(points[(i + 1) % points.Length] - points[i]);
 			BoxCollider c = w.AddComponent<BoxCollider>();
-			c.size = new Vector3(30, 10, 1);
+			c.size = new Vector3(30, 10, 4);
 			c.isTrigger = true;
 		}
 		return holder;

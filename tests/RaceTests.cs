@@ -86,7 +86,8 @@ public class RaceTests : SceneTest
 		UIInfo ui = RaceUI();
 		Resources.Register("Shield", Go("Shield"));
 		Transform track = Track(new Vector3(0, 0, 10), new Vector3(0, 0, 40));
-		RollCagePhysics a = ui.rollCamera.rollcage = Car(new Vector3(-20, 0.5f, -20)), leader = Car(new Vector3(20, 0.5f, 40));
+		// The missile starts on the first waypoint's axis, 11.4 before it: no step of 2.5 lands within 1 of it.
+		RollCagePhysics a = ui.rollCamera.rollcage = Car(new Vector3(0, 0.5f, -3.4f)), leader = Car(new Vector3(20, 0.5f, 40));
 		a.lastWaypoint = track.GetChild(0);
 		leader.lastWaypoint = track.GetChild(1);
 		a.GetAllRollcages();
@@ -105,7 +106,8 @@ public class RaceTests : SceneTest
 		powerUps.powerups[0].GetComponent<Caster>().CastEffect(a);
 		Scene.Run(2);
 		Assert.True(leader.transform.position.y > 3);
-		Assert.Equal(2, System.Array.FindAll(leader.transform.parent.GetComponentsInChildren<Transform>(), t => t.name == "explosion(Clone)").Length);
+		Assert.Null(Object.FindObjectOfType<MissleEffect>());
+		Assert.Contains(leader.transform.parent.GetComponentsInChildren<Transform>(), t => t.name == "explosion(Clone)");
 	}
 
 	[Fact]
