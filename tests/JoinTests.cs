@@ -50,6 +50,7 @@ public class JoinTests : SceneTest
 		input.right = Go("control-right", eye.transform).transform;
 		input.powerups = Go("PoverUpButtons", eye.transform).transform;
 		ui.rollcage = Car(new Vector3(0, 0.5f, 0));
+		Scene.Frame();
 		eye.SetActive(true);
 		Input.acceleration = new Vector3(0.3f, 0, 0);
 		Scene.Frame();

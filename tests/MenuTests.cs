@@ -179,7 +179,9 @@ public class MenuTests : SceneTest
 		iPhoneSettings.generation = iPhoneGeneration.iPhone6;
 		Click(Go("feedback").AddComponent<SendFeed>());
 		Assert.StartsWith("mailto:", Application.openedURL);
-		Assert.Contains("Device: iPhone6\niOS Version: iPhone OS 8.1", Application.openedURL);
+		Assert.DoesNotContain(" ", Application.openedURL);
+		Assert.DoesNotContain("\n", Application.openedURL);
+		Assert.Contains("Device: iPhone6\niOS Version: iPhone OS 8.1", System.Uri.UnescapeDataString(Application.openedURL));
 	}
 
 	[Fact]
@@ -191,9 +193,11 @@ public class MenuTests : SceneTest
 		Scene.Frame();
 		Click(share);
 		Assert.StartsWith("Just scored 1234 ", (string)FacebookCombo.lastShared["name"]);
+		object link = FacebookCombo.lastShared["link"];
 		FacebookCombo.lastShared = null;
 		over.ButtonBrag();
 		Assert.StartsWith("Just scored 1234 ", (string)FacebookCombo.lastShared["description"]);
+		Assert.Equal(link, FacebookCombo.lastShared["link"]);
 		Application.platform = RuntimePlatform.Android;
 		GameObject brag = Go("button_brag");
 		Assert.False(Go("share2").AddComponent<FacebookButton>().gameObject.activeSelf);

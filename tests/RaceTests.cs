@@ -210,6 +210,8 @@ public class PhysicsTests : SceneTest
 		car.ver = -1;
 		Scene.Run(0.1f);
 		Assert.True(car.curSpeed < 45);
+		Scene.Run(4);
+		Assert.InRange(car.curSpeed, -66, -55);
 	}
 
 	[Fact]

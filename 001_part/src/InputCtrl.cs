@@ -53,6 +53,7 @@ public class InputCtrl : MonoBehaviour {
 			
 			if(rollCage.GetComponent<NetworkView>() && !rollCage.GetComponent<NetworkView>().isMine){
 				enabled=false;	
+				return;
 			}
 		}
 		

@@ -24,7 +24,7 @@ public class PowerUps : MonoBehaviour
 		}
 		// The key pressed is the digit equal to the held power-up number, 1 for the first slot; 0
 		// means none held.
-		if (Input.GetKeyDown(owner.powerUp.ToString())) {
+		if (owner.powerUp != 0 && Input.GetKeyDown(owner.powerUp.ToString())) {
 			powerups[owner.powerUp-1].GetComponent<Caster>().CastEffect();
 		}
 		

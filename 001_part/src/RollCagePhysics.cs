@@ -88,9 +88,9 @@ public class RollCagePhysics : MonoBehaviour
 				ResetPosition();
 			}
 			if (CheckGround()) {
-				// Driving force applies only below both the car's and the global speed limit;
-				// otherwise forward speed bleeds off by 2% each step.
-				if (curSpeed < maxSpeed && curSpeed < PlayerInfo.maxSpeed && ver != 0) {
+				// Driving force applies only below both the car's and the global speed limit, either
+				// way; otherwise forward speed bleeds off by 2% each step.
+				if (Mathf.Abs(curSpeed) < maxSpeed && Mathf.Abs(curSpeed) < PlayerInfo.maxSpeed && ver != 0) {
 					rigidbody.AddForce((transform.forward*ver).normalized*acc);
 				}
 				else {
@@ -327,7 +327,7 @@ public class RollCagePhysics : MonoBehaviour
 			}
 		}
 		
-		if (GetComponent<NetworkView>() && networkView.isMine && !PlayerInfo.isSinglePlayer) {
+		if (GetComponent<NetworkView>() && networkView.isMine && !PlayerInfo.isSinglePlayer && lastWaypoint != null) {
 			// Buffered so players who join later receive the latest progress.
 			networkView.RPC("SetMyRank", RPCMode.OthersBuffered, curWaypoint, curLap, totalTime, int.Parse(lastWaypoint.name.ToString().Substring(9)), curLapRank);
 		}

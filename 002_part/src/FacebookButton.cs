@@ -16,7 +16,7 @@ public class FacebookButton : MonoBehaviour
     public virtual void Start()
     {
         parameters = new Dictionary<string, object>();
-        parameters["link"] = "https://itunes.apple.com/app/idYOUR_APP_ID";
+        parameters["link"] = "https://itunes.apple.com/app/id936234380";
         // The score is read only once at Start, so a score saved later is not shown. A missing key
         // gives 0.
         parameters["name"] = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Just scored ", PlayerPrefs.GetInt("score").ToString()), " in WallRace for iPhone and iPad #wallrace #game #appstore #gameapps #indiedev #indiegames");
