@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -19,8 +18,8 @@ public class FacebookButton : MonoBehaviour
         parameters["link"] = "https://itunes.apple.com/app/id936234380";
         // The score is read only once at Start, so a score saved later is not shown. A missing key
         // gives 0.
-        parameters["name"] = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Just scored ", PlayerPrefs.GetInt("score").ToString()), " in WallRace for iPhone and iPad #wallrace #game #appstore #gameapps #indiedev #indiegames");
-        parameters["description"] = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Just scored ", PlayerPrefs.GetInt("score").ToString()), " in WallRace for iPhone and iPad #wallrace #game #appstore #gameapps #indiedev #indiegames");
+        parameters["name"] = "Just scored " + PlayerPrefs.GetInt("score").ToString() + " in WallRace for iPhone and iPad #wallrace #game #appstore #gameapps #indiedev #indiegames";
+        parameters["description"] = "Just scored " + PlayerPrefs.GetInt("score").ToString() + " in WallRace for iPhone and iPad #wallrace #game #appstore #gameapps #indiedev #indiegames";
     }
     public virtual void Update() {}
     public virtual void OnMouseDown()
