@@ -9,7 +9,6 @@ public class ButtonsIpad : MonoBehaviour
     /// </summary>
     public float offset_x;
     public float offset_y;
-    public ButtonsIpad() {}
     public virtual void Start() {}
     public virtual void Update() {}
     public virtual void Main() {}

@@ -6,7 +6,6 @@ using UnityEngine;
 public class FacebookButton : MonoBehaviour
 {
     private Dictionary<string, object> parameters;
-    public FacebookButton() {}
     public virtual void Awake()
     {
         // Deactivating in Awake also stops Start and OnMouseDown from running on Android.
