@@ -67,9 +67,8 @@ public class FinishScreen : MonoBehaviour {
 				}
 				
 				
-				GameObject clip;
 				if(rank==1){
-					clip=Instantiate(Resources.Load("winsound",typeof(GameObject))) as GameObject;
+					Instantiate(Resources.Load("winsound",typeof(GameObject)));
 					// A win adds 5000 to the stored total, and only a new best is reported and
 					// saved as the highest.
 					PlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score")+5000);
@@ -86,7 +85,7 @@ public class FinishScreen : MonoBehaviour {
 						GameObject.Find("text_lose").SetActive(false);
 					}
 				}else{
-					clip=Instantiate(Resources.Load("losesound",typeof(GameObject))) as GameObject;
+					Instantiate(Resources.Load("losesound",typeof(GameObject)));
 					GameObject.Find("start").GetComponent<TextMesh>().text="Main Menu";
 					if(GameObject.Find("text_win")){
 						GameObject.Find("text_win").SetActive(false);

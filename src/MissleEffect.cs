@@ -84,9 +84,7 @@ public class MissleEffect : MonoBehaviour
 
 		if (nextW != null) {
 			Vector3 dir = (nextW.position - transform.position);
-			Quaternion rot = Quaternion.LookRotation(dir.normalized);
-
-			transform.rotation = rot;
+			transform.rotation = Quaternion.LookRotation(dir.normalized);
 
 			transform.position += dir.normalized * speed * Time.deltaTime;
 			

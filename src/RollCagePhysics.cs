@@ -218,11 +218,10 @@ public class RollCagePhysics : MonoBehaviour
 			actLow = curSpeed / 10;
 		}
 		float leftright = hor * steeringPointEuler * steeringFactor.Evaluate(curSpeed/maxSpeed) * actLow;
-		Vector3 tmp = transform.TransformDirection(new Vector3(
+		return transform.TransformDirection(new Vector3(
 			0,
 			leftright * turnFactor,
 			0));
-		return tmp;
 	}
 	
 	/// <summary>
